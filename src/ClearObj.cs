@@ -1,0 +1,93 @@
+using UnityEngine;
+using System.Collections;
+using ActTransmission;
+
+public class ClearObj : MonoBehaviour {
+
+	GameObject JointObj;
+	GameObject ToolBar;
+	GameObject StageManager;
+	int StageNum;
+
+	void Awake(){
+		
+		// Expects the scene name to be two characters followed by the stage number, e.g. "st05"
+		// gives 5; any other form makes int.Parse throw.
+		StageNum = int.Parse(Application.loadedLevelName.Substring(2));	//文字列を抽出して数値に
+		StageManager = GameObject.Find("StageManager");
+		ToolBar = GameObject.Find("ToolBar");
+		JointObj = ToolBar.transform.Find("JointAnchor").gameObject;
+	}
+	
+	/// <summary>
+	/// Tapping or hovering both save the stage, show the link button and an ad, then send
+	/// "clearstage" with the stage number.
+	/// </summary>
+	IEnumerator OnMouseDown() {
+		Singleton<AdManager>.Instance.NendBannerHide();
+		StageManager.SendMessage("StageSave");		//Stageを保存
+		JointObj.SetActive (true);						//ツールバーからジョイントへのリンクボタンを表示
+		// The two handlers gate the rectangle ad differently: this one reads AdManager.IsAd, the
+		// hover one the "adenable" pref.
+		if(AdManager.IsAd == true) Singleton<AdManager>.Instance.RectangleShow();
+
+		PostData clearstage = new PostData("clearstage", StageNum);		//ここで送信するデータを指定
+		yield return StartCoroutine(ActTransmission.DataTransmission.LogToServer(false, clearstage));
+	}
+
+	IEnumerator OnMouseOver(){
+		Singleton<AdManager>.Instance.NendBannerHide();
+		StageManager.SendMessage("StageSave");		//Stageを保存
+		JointObj.SetActive (true);						//ツールバーからジョイントへのリンクボタンを表示
+		if(PlayerPrefs.GetString("adenable") == "adon")Singleton<AdManager>.Instance.RectangleShow();
+
+		PostData clearstage = new PostData("clearstage", StageNum);		//ここで送信するデータを指定
+		yield return StartCoroutine(ActTransmission.DataTransmission.LogToServer(false, clearstage));
+	}	
+
+	/// <summary>
+	/// Alpha is sec minus elapsed, so it reaches 0 only when sec is 1; for other values it starts
+	/// above or below full opacity. Runs at half speed like GoAlpha255.
+	/// </summary>
+	public IEnumerator GoAlpha0(tk2dSprite sprite, float sec, System.Action cb)
+	{
+		var aTime = 0f;
+		
+		while (aTime < sec)
+		{
+			aTime += Time.deltaTime/2.0f;
+			
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec-aTime);
+			
+			yield return 0;
+		}
+		
+		if (cb != null)
+		{
+			cb();
+		}
+		
+		yield return 0;
+	}
+	
+	public IEnumerator GoAlpha255(tk2dSprite sprite, float sec, System.Action cb)
+	{
+		var aTime = 0f;
+		
+		while (aTime < sec)
+		{
+			aTime += Time.deltaTime/2.0f;
+			
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, aTime/sec);
+			
+			yield return 0;
+		}
+		
+		if (cb != null)
+		{
+			cb();
+		}
+		
+		yield return 0;
+	}
+}
