@@ -989,6 +989,7 @@ public class BtnManager : MonoBehaviour
 				break;
 			}
 		}
+		this.Manager.SendMessage("UseItem", this.UseItemSprite[ItemFrame - 1].GetAtlasSprite().name);
 	}
 
 	private void MultipleItemSelect(int ItemFrame)
@@ -1314,6 +1315,7 @@ public class BtnManager : MonoBehaviour
 
 	public void HintOn()
 	{
+		this.HM.Show();
 		this.ToolBar.SetActive(false);
 		if (AdManager.IsAd)
 		{
@@ -1323,6 +1325,7 @@ public class BtnManager : MonoBehaviour
 
 	public void HintOff()
 	{
+		this.HM.Hide();
 		this.ToolBar.SetActive(true);
 		if (AdManager.IsAd)
 		Singleton<AdManager>.Instance.RectangleShow(string.Empty);

@@ -31,6 +31,11 @@ public class Door : MonoBehaviour {
 		}
 	}
 
+	//Doorをタップした時-------------------------------
+	void OnMouseDown(){
+		StartCoroutine("DoorMove");
+	}
+
 	//Doorの演出-------------------------------
 	IEnumerator DoorMove(){					//ドアが開く共通演出①
 

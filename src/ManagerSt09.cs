@@ -480,7 +480,7 @@ public class ManagerSt09 : MonoBehaviour
 				//上画面状態でないかどうか.
 				if(!BM.system_mode){
 					//使用アイテム表示の変更.
-					IM.UseItemViewDisable("st00_mummy");
+					IM.UseItemViewDisable("st00_magician");
 
 					//魔術師（奥鍵）を持っていない状態にする.
 					magic_useflg = false;
