@@ -1,0 +1,106 @@
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+public class RuleTests
+{
+	static BtnManager BM { get { return GameObject.Find("BtnManager").GetComponent<BtnManager>(); } }
+
+	[Theory]
+	[InlineData("St02", "tap Btn_Ok", "St02 38", "taps Input_1 3;taps Input_2 1;taps Input_3 8;tap Btn_Ok", "St02 39")]
+	[InlineData("St03", "taps Input_1 5;wait 0.2", "St03 44", "wait 1.1;tap Input_2;tap Input_4;tap Input_4;tap Input_1;tap Input_3;wait 0.2", "St03 39")]
+	[InlineData("St06", "taps Input_1 5;tap Btn_OK", "St06 21", "taps Input_2 3;taps Input_3 6;tap Btn_OK", "St06 22")]
+	[InlineData("St07", "tap Input_1;tap Input_2;tap Input_3;tap Input_4;tap Input_5;tap Input_6", "St07 42", "tap Input_4;tap Input_5;tap Input_2;tap Input_3;tap Input_6;tap Input_9", "St07 43")]
+	[InlineData("St10", "tap Btn_OK", "St10 48", "taps Input_2 6;taps Input_3 5;taps Input_4 9;taps Input_5 3;tap Btn_OK", "St10 27")]
+	public void CodeLock_AWrongCodeIsAnswered_TheRightOneOpens(string level, string wrong, string missLine, string right, string openLine)
+	{
+		using (var run = new GameRun(level))
+		{
+			run.Play("wait 1.5");
+			run.Play(wrong.Split(';'));
+			Assert.Contains("label TextLabel: " + missLine, run.Show());
+			run.Play(right.Split(';'));
+			Assert.Contains("label TextLabel: " + openLine, run.Show());
+		}
+	}
+
+	[Fact]
+	public void StageUnlock_OnlyTheStageAfterASavedOneOpens_UpToStage10()
+	{
+		using (var run = new GameRun("StageSelect", "StageNo5\t1", "StageNo10\t1"))
+		{
+			run.Play("wait 0.1");
+			string[] shown = run.Show();
+			Assert.Contains("sprite Btn_St01: stage_btn_01", shown);
+			Assert.Contains("sprite Btn_St06: stage_btn_06", shown);
+			Assert.DoesNotContain("sprite Btn_St05: stage_btn_05", shown);
+			Assert.DoesNotContain("sprite Btn_St02: stage_btn_02", shown);
+			Assert.DoesNotContain("error:", run.Output);
+		}
+	}
+
+	[Fact]
+	public void MissingLevel_IsLoggedAndNothingChanges()
+	{
+		using (var run = new GameRun("StageSelect"))
+		{
+			Assert.Contains("error: Level 'St11'", run.Play("wait 0.1", "click StageSelect GoStage11", "wait 1.5"));
+			Assert.Contains("showing: StageSelect", run.Show());
+		}
+		using (var run = new GameRun("St10"))
+		{
+			Assert.Contains("error: Level 'St11'", run.Play("wait 0.1", "click BtnManager GoNext", "wait 1.2"));
+			Assert.Contains("error: Level 'st26'", run.Play("click BtnManager GoCollection"));
+			Assert.Contains("showing: St10", run.Show());
+		}
+	}
+
+	[Fact]
+	public void WitchsRoomFight_TenSwordTapsWin_NineAndFiveSecondsLose()
+	{
+		using (var run = new GameRun("St05"))
+		{
+			run.Play("wait 1.5", "next 10", "close");
+			run.WalkUntil("music: zombie_bgm");
+			run.Play("click BtnManager PreBackBtn", "tap Corridor_L_Door_01_Open", "wait 1.2");
+			Assert.Contains("sound: zombie_end", run.Play("taps Room_Witch_Sword 10"));
+			run.Play("wait 2.5");
+			Assert.Contains("label TextLabel: GimmicText 93", run.Show());
+			Assert.False(BM.system_mode);
+			Assert.DoesNotContain("zombie_dead", run.Play("wait 15"));
+		}
+		using (var run = new GameRun("St05"))
+		{
+			run.Play("wait 1.5", "next 10", "close");
+			run.WalkUntil("music: zombie_bgm");
+			run.Play("click BtnManager PreBackBtn", "tap Corridor_L_Door_01_Open", "wait 1.2");
+			Assert.DoesNotContain("sound: zombie_end", run.Play("taps Room_Witch_Sword 9"));
+			Assert.Contains("sound: zombie_dead", run.Play("wait 15"));
+			Assert.Contains("sprite Over_Logo: over_logo", run.Show());
+		}
+	}
+
+	[Fact]
+	public void Stage8NameRiddle_AnEmptyOrWrongWordAsksAgain_TheNameOpens()
+	{
+		using (var run = new GameRun("St08"))
+		{
+			run.Play("wait 1.5", "next 15", "close", "tap St08_PumpkinMan", "next 2", "close");
+			Assert.NotNull(GameObject.Find("St08_Input"));
+			foreach (string[] word in new[] { new string[0], new[] { "click Manager OnChange jAck" } })
+			{
+				run.Play(word);
+				run.Play("click Manager InputCheck");
+				Assert.Contains("label TextLabel: St08 26", run.Show());
+				Assert.Null(GameObject.Find("St08_Input"));
+				run.Play("next 1", "close", "tap St08_PumpkinMan", "close");
+				Assert.NotNull(GameObject.Find("St08_Input"));
+			}
+			run.Play("click Manager OnChange ジャック　", "click Manager InputCheck");
+			string[] shown = run.Show();
+			Assert.Contains("label TextLabel: St08 29", shown);
+			Assert.Contains("label NameLabel: ジャック", shown);
+			Assert.True(GameObject.Find("PumpkinMan").collider.enabled);
+		}
+	}
+}
