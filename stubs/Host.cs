@@ -386,7 +386,9 @@ namespace UnityEngine
 
 		static GameObject Named(string name)
 		{
-			return objects.Find(go => go.name == name && go.activeInHierarchy) ?? objects.Find(go => go.name == name);
+			GameObject go = objects.Find(o => o.name == name && o.activeInHierarchy) ?? objects.Find(o => o.name == name);
+			if (go == null) Debug.LogError("No object named " + name);
+			return go;
 		}
 
 		// A touch on the object: that frame the mouse button is down and the ray hits it.
@@ -411,8 +413,7 @@ namespace UnityEngine
 			int number;
 			bool flag;
 			object value = arg == null ? null : int.TryParse(arg, out number) ? number : bool.TryParse(arg, out flag) ? (object)flag : arg;
-			if (go == null) Debug.LogError("No object named " + name);
-			else go.SendMessage(method, value);
+			if (go != null) go.SendMessage(method, value);
 			Frame();
 		}
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -58,26 +59,20 @@ public class RuleTests
 	[Fact]
 	public void WitchsRoomFight_TenSwordTapsWin_NineAndFiveSecondsLose()
 	{
-		using (var run = new GameRun("St05"))
-		{
-			run.Play("wait 1.5", "next 10", "close");
-			run.WalkUntil("music: zombie_bgm");
-			run.Play("click BtnManager PreBackBtn", "tap Corridor_L_Door_01_Open", "wait 1.2");
-			Assert.Contains("sound: zombie_end", run.Play("taps Room_Witch_Sword 10"));
-			run.Play("wait 2.5");
-			Assert.Contains("label TextLabel: GimmicText 93", run.Show());
-			Assert.False(BM.system_mode);
-			Assert.DoesNotContain("zombie_dead", run.Play("wait 15"));
-		}
-		using (var run = new GameRun("St05"))
-		{
-			run.Play("wait 1.5", "next 10", "close");
-			run.WalkUntil("music: zombie_bgm");
-			run.Play("click BtnManager PreBackBtn", "tap Corridor_L_Door_01_Open", "wait 1.2");
-			Assert.DoesNotContain("sound: zombie_end", run.Play("taps Room_Witch_Sword 9"));
-			Assert.Contains("sound: zombie_dead", run.Play("wait 15"));
-			Assert.Contains("sprite Over_Logo: over_logo", run.Show());
-		}
+		foreach (int swordTaps in new[] { 10, 9 })
+			using (var run = new GameRun("St05"))
+			{
+				bool won = swordTaps == 10;
+				run.Play("wait 1.5", "next 10", "close");
+				run.WalkUntil("music: zombie_bgm");
+				run.Play("click BtnManager PreBackBtn", "tap Corridor_L_Door_01_Open", "wait 1.2");
+				Assert.Equal(won, run.Play("taps Room_Witch_Sword " + swordTaps).Contains("sound: zombie_end"));
+				Assert.Equal(!won, run.Play("wait 15").Contains("sound: zombie_dead"));
+				string[] shown = run.Show();
+				Assert.Equal(won, shown.Contains("label TextLabel: GimmicText 93"));
+				Assert.Equal(!won, shown.Contains("sprite Over_Logo: over_logo"));
+				Assert.Equal(!won, BM.system_mode);
+			}
 	}
 
 	[Fact]
