@@ -282,19 +282,19 @@ namespace UnityEngine
 		internal static object Invoke(MonoBehaviour m, MethodInfo mi, object value)
 		{
 			if (mi == null) return null;
-			object[] args = null;
-			if (mi.GetParameters().Length == 1)
-			{
-				Type p = mi.GetParameters()[0].ParameterType;
-				args = new[] { value == null || p.IsInstanceOfType(value) ? value : Convert.ChangeType(value, p, CultureInfo.InvariantCulture) };
-			}
 			try
 			{
+				object[] args = null;
+				if (mi.GetParameters().Length == 1)
+				{
+					Type p = mi.GetParameters()[0].ParameterType;
+					args = new[] { value == null || p.IsInstanceOfType(value) ? value : Convert.ChangeType(value, p, CultureInfo.InvariantCulture) };
+				}
 				return mi.Invoke(m, args);
 			}
-			catch (TargetInvocationException e)
+			catch (Exception e)
 			{
-				Error(e.InnerException, m, mi.Name);
+				Error(e is TargetInvocationException ? e.InnerException : e, m, mi.Name);
 				return null;
 			}
 		}
