@@ -40,9 +40,12 @@ namespace UnityEngine
 			scripts = gameScripts;
 			PlayerPrefs.Reload();
 			Levels.Read(Path.Combine(DataPath, "Levels.txt"));
-			Unload();
 			if (Levels.Has(level)) Load(level);
-			else Application.LoadLevel(level);
+			else
+			{
+				Unload();
+				Application.LoadLevel(level);
+			}
 		}
 
 		#region levels
