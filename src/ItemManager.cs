@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Holds the stage's items in the four item slots (UseItem1 to UseItem4, shown while enabled).
 /// ItemName lists the stage's item sprites in the order of their ItemGet numbers.
+/// The level's object "Item" plus that number, where it holds one, is the item in the room.
 /// </summary>
 public class ItemManager : MonoBehaviour {
 
@@ -17,8 +18,13 @@ public class ItemManager : MonoBehaviour {
 		}
 	}
 
-	// 番号のアイテムを空いている枠に入れる
+	// 番号のアイテムを空いている枠に入れ、部屋にあるそのアイテムを消す
 	public void ItemGet(int num){
+		GameObject item = GameObject.Find("Item" + num);
+		if (item != null) {
+			item.renderer.enabled = false;
+			item.collider.enabled = false;
+		}
 		for (int i = 0; i < UseItemSprite.Length; i++) {
 			if (!UseItemSprite[i].enabled) {
 				UseItemSprite[i].spriteName = ItemName[num - 1];

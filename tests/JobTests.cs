@@ -159,6 +159,9 @@ public class JobTests
 		{
 			run.Play("wait 1.5", "next 11", "close", "tap Item1", "next 2", "close");
 			Assert.Contains("sprite UseItem1: st10_cane", run.Show());
+			// The item has left the room: a second tap puts no copy in a slot and starts no line.
+			Assert.Equal("", run.Play("tap Item1"));
+			Assert.DoesNotContain("sprite UseItem2: st10_cane", run.Show());
 			run.Play("click BtnManager UseItemFrame 1");
 			Assert.Contains("sprite UseItemBox1: item_box_on", run.Show());
 			run.Play("click BtnManager UseItemFrame 1");
