@@ -134,6 +134,7 @@ namespace UnityEngine
 			{
 				if (c is UISprite) ((UISprite)c).spriteName = sprite;
 				if (c is tk2dSprite) ((tk2dSprite)c).spriteName = sprite;
+				if (c is UI2DSprite) ((UI2DSprite)c).spriteName = sprite;
 			}
 		}
 
@@ -466,6 +467,8 @@ namespace UnityEngine
 					if (sprite != null && sprite.enabled && sprite.color.a > 0 && !string.IsNullOrEmpty(sprite.spriteName)) Print("sprite " + go.name + ": " + sprite.spriteName);
 					var tk = c as tk2dSprite;
 					if (tk != null && go.renderer.enabled && tk.color.a > 0 && !string.IsNullOrEmpty(tk.spriteName)) Print("sprite " + go.name + ": " + tk.spriteName);
+					var image = c as UI2DSprite;
+					if (image != null && image.enabled && image.color.a > 0 && !string.IsNullOrEmpty(image.spriteName)) Print("sprite " + go.name + ": " + image.spriteName);
 				}
 			}
 		}

@@ -31,6 +31,7 @@ public class AnchorPoint
 
 public class UI2DSprite : UIWidget
 {
+	internal string spriteName;
 	public AnchorPoint leftAnchor = new AnchorPoint();
 	public AnchorPoint rightAnchor = new AnchorPoint();
 }

@@ -243,7 +243,9 @@ public class JobTests
 			Assert.Contains("label TextLabel: GimmicText 92", shown);
 			Assert.Contains(shown, l => l.StartsWith("sprite Zombie_0") && l.Contains("_up"));
 			Assert.Contains("sound: zombie_dead", run.Play("wait 9.5"));
-			Assert.Contains("sprite Over_Logo: over_logo", run.Show());
+			shown = run.Show();
+			Assert.Contains("sprite Over_Logo: over_logo", shown);
+			Assert.Contains("sprite RedScreen: red_screen", shown);
 		}
 	}
 
@@ -293,6 +295,7 @@ public class JobTests
 			Assert.Contains("sprite Over_Blood_03: over_blood_03", shown);
 			Assert.Contains("sprite Over_Logo: over_logo", shown);
 			Assert.Contains("sprite Btn_Retry: btn_retry", shown);
+			Assert.DoesNotContain(shown, l => l.StartsWith("label LocationLabel") || l.StartsWith("sprite UseItemBox"));
 		}
 		using (var run = new GameRun("St10"))
 		{
@@ -331,10 +334,11 @@ public class JobTests
 			run.Play("click Ending TapAction", "click Ending TapAction", "click Ending TapAction", "click Ending TapAction");
 			Assert.Contains("label NameLabel: へーこ", run.Show());
 			Assert.Null(GameObject.Find("Btn_Tap"));
-			Assert.DoesNotContain("sprite Btn_Home: btn_home", run.Show());
-			run.Play("click Ending CloseAction", "wait 3.5");
+			Assert.DoesNotContain(run.Show(), l => l.StartsWith("sprite End_Logo") || l.StartsWith("sprite Btn_Home"));
+			run.Play("click Ending CloseAction", "wait 1");
+			Assert.Contains("sprite End_Logo: end_logo", run.Show());
+			run.Play("wait 2.5");
 			Assert.Contains("sprite Btn_Home: btn_home", run.Show());
-			Assert.Equal(1f, GameObject.Find("End_Logo").GetComponent<UI2DSprite>().color.a, 1);
 			Assert.Contains("open: http://review.example/app", run.Play("click Ending GoReview"));
 			Assert.Contains("level: Title", run.Play("click Ending GoHome"));
 		}

@@ -57,6 +57,43 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void Stage1Arrows_TheFourthMoveStartsItsScene_ItsCloseGoesBackToPlay()
+	{
+		using (var run = new GameRun("St01"))
+		{
+			run.Play("wait 1.5", "next 6", "close");
+			foreach (string move in new[] { "RightMove", "LeftMove", "RightMove", "LeftMove" })
+			{
+				Assert.DoesNotContain(run.Show(), l => l.StartsWith("label TextLabel"));
+				run.Play("click BtnManager " + move, "click Manager MoveCountAction");
+			}
+			Assert.Contains("label TextLabel: St01 26", run.Show());
+			run.Play("next 10", "close");
+			string[] shown = run.Show();
+			Assert.DoesNotContain(shown, l => l.StartsWith("label TextLabel") || l.StartsWith("sprite Fooko_Face"));
+			Assert.Contains("sprite Btn_Right: btn_right", shown);
+		}
+	}
+
+	[Fact]
+	public void Stage10Clock_ATiltPlaysTheSand_HeldItDoesNotRetrigger_TheOtherWayPlaysItBack()
+	{
+		using (var run = new GameRun("St10"))
+		{
+			run.Play("wait 1.5", "next 11", "close", "tap St10_Clock");
+			Assert.Contains("sprite St10_Sand_1: st10_sand_1", run.Show());
+			run.Play("tilt 0 1", "wait 2", "tilt 0 0", "tilt 0 1", "wait 0.1");
+			string[] shown = run.Show();
+			Assert.Contains("sprite St10_Sand_5: st10_sand_5", shown);
+			Assert.DoesNotContain("sprite St10_Sand_2: st10_sand_2", shown);
+			run.Play("tilt 0 -1", "wait 0.1");
+			Assert.Contains("sprite St10_Sand_4: st10_sand_4", run.Show());
+			run.Play("wait 2");
+			Assert.Contains("sprite St10_Sand_1: st10_sand_1", run.Show());
+		}
+	}
+
+	[Fact]
 	public void WitchsRoomFight_TenSwordTapsWin_NineAndFiveSecondsLose()
 	{
 		foreach (int swordTaps in new[] { 10, 9 })
