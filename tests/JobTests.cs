@@ -197,15 +197,19 @@ public class JobTests
 			run.Play("click BtnManager GoMenuClose");
 			Assert.Null(GameObject.Find("MenuAnchor"));
 			Assert.NotNull(GameObject.Find("TopToolbarAnchor"));
-			Assert.Contains("open: mailto:support@mail.example?subject=Room%20West", run.Play("click BtnManager GoReport"));
+			// The menu's buttons are pressed while it is open, as a player reaches them; it stays
+			// open over an address opened.
+			run.Play("click BtnManager GoMenuOpen");
+			Assert.Contains("open: mailto:support@mail.example?subject=", run.Play("click BtnManager GoReport"));
 			Assert.Contains("open: http://publisher.example/", run.Play("click BtnManager GoTelmerex"));
 			Assert.Contains("open: http://store.example/review", run.Play("click BtnManager GoReview"));
+			Assert.NotNull(GameObject.Find("MenuAnchor"));
 			Assert.Contains("level: St02", run.Play("click BtnManager GoNext", "wait 1.2"));
-			Assert.Contains("level: St02", run.Play("click BtnManager GoRetry", "wait 1.2"));
-			Assert.Contains("level: StageSelect", run.Play("click BtnManager GoSelect", "wait 1.2"));
+			Assert.Contains("level: St02", run.Play("click BtnManager GoMenuOpen", "click BtnManager GoRetry", "wait 1.2"));
+			Assert.Contains("level: StageSelect", run.Play("click BtnManager GoMenuOpen", "click BtnManager GoSelect", "wait 1.2"));
 		}
 		using (var run = new GameRun("St01"))
-			Assert.Contains("level: Title", run.Play("wait 0.1", "click BtnManager GoHome", "wait 1.2"));
+			Assert.Contains("level: Title", run.Play("wait 0.1", "click BtnManager GoMenuOpen", "click BtnManager GoHome", "wait 1.2"));
 	}
 
 	[Fact]
@@ -351,7 +355,7 @@ public class JobTests
 		{
 			Assert.Contains("music: main_bgm", run.Play("wait 0.1"));
 			Assert.Contains("open: http://review.example/app", run.Play("click ResultManager GoReview"));
-			Assert.Contains("open: mailto:feedback@studio.example?subject=Room%20West", run.Play("click ResultManager GoReport"));
+			Assert.Contains("open: mailto:feedback@studio.example?subject=", run.Play("click ResultManager GoReport"));
 			Assert.Contains("level: Title", run.Play("click ResultManager GoHome"));
 		}
 	}

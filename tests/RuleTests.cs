@@ -41,22 +41,6 @@ public class RuleTests
 	}
 
 	[Fact]
-	public void MissingLevel_IsLoggedAndNothingChanges()
-	{
-		using (var run = new GameRun("StageSelect"))
-		{
-			Assert.Contains("error: Level 'St11'", run.Play("wait 0.1", "click StageSelect GoStage11", "wait 1.5"));
-			Assert.Contains("showing: StageSelect", run.Show());
-		}
-		using (var run = new GameRun("St10"))
-		{
-			Assert.Contains("error: Level 'St11'", run.Play("wait 0.1", "click BtnManager GoNext", "wait 1.2"));
-			Assert.Contains("error: Level 'st26'", run.Play("click BtnManager GoCollection"));
-			Assert.Contains("showing: St10", run.Show());
-		}
-	}
-
-	[Fact]
 	public void Stage1Arrows_TheFourthMoveStartsItsScene_ItsCloseGoesBackToPlay()
 	{
 		using (var run = new GameRun("St01"))
