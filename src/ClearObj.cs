@@ -8,6 +8,7 @@ public class ClearObj : MonoBehaviour {
 	GameObject ToolBar;
 	GameObject StageManager;
 	int StageNum;
+	bool cleared;		// 保存と送信は一度だけ
 
 	void Awake(){
 		
@@ -20,10 +21,12 @@ public class ClearObj : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Tapping or hovering both save the stage, show the link button and an ad, then send
-	/// "clearstage" with the stage number.
+	/// Tapping or hovering, whichever comes first, saves the stage, shows the link button and an
+	/// ad, then sends "clearstage" with the stage number; once only.
 	/// </summary>
 	IEnumerator OnMouseDown() {
+		if(cleared) yield break;
+		cleared = true;
 		Singleton<AdManager>.Instance.NendBannerHide();
 		StageManager.SendMessage("StageSave");		//Stageを保存
 		JointObj.SetActive (true);						//ツールバーからジョイントへのリンクボタンを表示
@@ -36,6 +39,8 @@ public class ClearObj : MonoBehaviour {
 	}
 
 	IEnumerator OnMouseOver(){
+		if(cleared) yield break;
+		cleared = true;
 		Singleton<AdManager>.Instance.NendBannerHide();
 		StageManager.SendMessage("StageSave");		//Stageを保存
 		JointObj.SetActive (true);						//ツールバーからジョイントへのリンクボタンを表示

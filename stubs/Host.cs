@@ -395,7 +395,8 @@ namespace UnityEngine
 			return go;
 		}
 
-		// A touch on the object: that frame the mouse button is down and the ray hits it.
+		// A touch on the object: that frame the mouse button is down and the ray hits it, so the
+		// object gets OnMouseDown, then OnMouseOver as the pointer is over it.
 		public static void Tap(string name)
 		{
 			GameObject go = Named(name);
@@ -403,8 +404,9 @@ namespace UnityEngine
 			Input.mouseDown = true;
 			Collider hit;
 			if (Input.Hit(out hit))
-				foreach (Component c in go.components.ToArray())
-					if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) Call((MonoBehaviour)c, "OnMouseDown", null);
+				foreach (string message in new[] { "OnMouseDown", "OnMouseOver" })
+					foreach (Component c in go.components.ToArray())
+						if (c is MonoBehaviour && ((MonoBehaviour)c).awoken) Call((MonoBehaviour)c, message, null);
 			Frame();
 			Input.mouseDown = false;
 			Input.target = null;

@@ -372,7 +372,8 @@ public class JobTests
 			Assert.Contains("sound: ドアが開く音", run.Play("click Door Flg true", "tap Door"));
 			Assert.Contains("sprite Door: 2_door_open", run.Show());
 			Assert.DoesNotContain("send:", run.Play("tap ClearObj"));
-			Assert.Contains("send: clearstage 1 to http://localhost", run.Play("wait 0.6", "tap ClearObj"));
+			// A tap is a touch and a hover over the clear object: the clear is sent once.
+			Assert.Single(run.Play("wait 0.6", "tap ClearObj").Split('\n'), l => l.StartsWith("send: clearstage 1 to http://localhost"));
 		}
 	}
 
