@@ -285,7 +285,6 @@ public class ManagerSt02 : MonoBehaviour
 			UpScreenCloseBtn.SetActive(false);
 			BtnTap.SetActive(false);
 			BottomToolbarAnchor.SetActive(false);
-			switch_on = true;
 		}
 	}
 	
@@ -390,6 +389,7 @@ public class ManagerSt02 : MonoBehaviour
 		yield return StartCoroutine(GoAlpha0(Living_L_Door_Flash, 1f));
 		NGUIExtention.SetActive(BM.UiBtn[1], true);
 		Living_L_Dog.collider.enabled = true;
+		switch_on = true;
 		BottomToolbarAnchor.SetActive(true);
 		BM.UpScreen("TextUp");
 		UpScreenCloseBtn.SetActive(false);

@@ -550,7 +550,8 @@ public class ManagerSt09 : MonoBehaviour
 		if(SerifuCnt == 16){
 			CM.CharaMultiMode("off");
 		}
-		if(SerifuCnt == 20){
+		//汚れが落ちるまでは火バサミをスワイプできる.
+		if(SerifuCnt == 20 && !CM.st09_flg){
 			Up_Tongs.collider.enabled = true;
 		}
 		if(SerifuCnt == 25){
