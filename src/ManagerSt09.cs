@@ -636,8 +636,8 @@ public class ManagerSt09 : MonoBehaviour
 						Tongs_Dirt.color = new Color(r,g,b,dirt_alpha);
 					}
 
-					// Once alpha drops below 0.01 this fires on every further Moved frame, so
-					// SwipeAction can run repeatedly until the touch ends.
+					// Once alpha drops below 0.01 SwipeAction runs; it turns the tongs' collider
+					// off, so the ray misses on the frames after.
 					if(dirt_alpha < 0.01f){
 						//汚れが落ちた時の処理へ
 						SwipeAction();

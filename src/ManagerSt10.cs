@@ -678,8 +678,8 @@ public class ManagerSt10 : MonoBehaviour {//BL48 影ぬぎの洞穴
 	}
 	
 	/// <summary>
-	/// Blocks input with FadeBg2's collider, fades it in, darkens it, waits, then fades it out
-	/// before choosing the ending text; each step waits for the one before.
+	/// Blocks input with FadeBg2's collider, fades it in, darkens it, waits, then fades it out and
+	/// lets input through before choosing the ending text; each step waits for the one before.
 	/// </summary>
 	IEnumerator EndingFade(){
 		FadeBg2.collider2D.enabled = true;
@@ -689,6 +689,7 @@ public class ManagerSt10 : MonoBehaviour {//BL48 影ぬぎの洞穴
 		yield return new WaitForSeconds(2f);
 		TopToolbarAnchor.SetActive(false);
 		yield return StartCoroutine(GoAlpha0(FadeBg2, 1f));
+		FadeBg2.collider2D.enabled = false;
 		EndingAction();
 		StopCoroutine("EndingFade");
 	}

@@ -304,6 +304,7 @@ public class JobTests
 		using (var run = new GameRun("St10"))
 		{
 			Assert.Contains("music: bad_bgm", run.PlayFile("St10Bad"));
+			Assert.False(GameObject.Find("FadeBg2").collider2D.enabled);
 			string[] shown = run.Show();
 			Assert.Contains("sprite End_Logo: end_logo", shown);
 			Assert.Contains("sprite Btn_Home: btn_home", shown);
