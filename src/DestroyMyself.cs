@@ -1,14 +1,14 @@
 using UnityEngine;
 
 /// <summary>
-/// Removes only this component after 0.2 seconds, not its GameObject.
+/// Removes its GameObject, with this component, after 0.2 seconds.
 /// </summary>
 public class DestroyMyself : MonoBehaviour
 {
     public TitleEfect TE;
     void Start()
     {
-        Destroy(this, 0.2f);
+        Destroy(gameObject, 0.2f);
     }
 
     void Update()

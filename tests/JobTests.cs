@@ -386,15 +386,15 @@ public class JobTests
 	}
 
 	[Fact]
-	public void DestroyMyself_RemovesItsComponentAfter02s_ItsObjectStays()
+	public void DestroyMyself_RemovesItsObjectAfter02s()
 	{
 		using (var run = new GameRun("Title"))
 		{
 			run.Play("wait 0.1");
-			Assert.NotNull(GameObject.Find("DestroyMyself").GetComponent<DestroyMyself>());
+			GameObject self = GameObject.Find("DestroyMyself");
+			Assert.NotNull(self.GetComponent<DestroyMyself>());
 			run.Play("wait 0.2");
-			Assert.Null(GameObject.Find("DestroyMyself").GetComponent<DestroyMyself>());
-			Assert.True(GameObject.Find("DestroyMyself").activeSelf);
+			Assert.False(self);
 		}
 	}
 }
