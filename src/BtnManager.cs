@@ -304,7 +304,7 @@ public class BtnManager : MonoBehaviour
 		}
 		else if (this.StageNum > 9)
 		{
-			this.JointStNum_sprt.spriteName = "start_number_" + this.StageNum;
+			this.JointStNum_sprt.spriteName = "stage_num_" + this.StageNum;
 		}
 		this.NewFadein = GameObject.Find("NewFadeinAnime");
 		this.Tk2dFadeCollider = GameObject.Find("Tk2dFadeCollider");
@@ -1952,7 +1952,7 @@ public class BtnManager : MonoBehaviour
 	{
 		AudioController.StopMusic();
 		AdManager.Instance.NendBannerHide("下段バナー");
-		AdManager.Instance.NendBannerHide("下段バナー");
+		AdManager.Instance.NendBannerHide("下段バナーUP");
 		this.GameOver_obj.SetActive(true);
 		this.Tk2dFadeCollider.collider.enabled = true;
 		// Blood splashes appear at 0.2s, 2.2s and 2.4s. The buttons appear 1.5s after the logo

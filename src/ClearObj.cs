@@ -51,8 +51,7 @@ public class ClearObj : MonoBehaviour {
 	}	
 
 	/// <summary>
-	/// Alpha is sec minus elapsed, so it reaches 0 only when sec is 1; for other values it starts
-	/// above or below full opacity. Runs at half speed like GoAlpha255.
+	/// Alpha falls from full opacity to 0 over sec. Runs at half speed like GoAlpha255.
 	/// </summary>
 	public IEnumerator GoAlpha0(tk2dSprite sprite, float sec, System.Action cb)
 	{
@@ -62,7 +61,7 @@ public class ClearObj : MonoBehaviour {
 		{
 			aTime += Time.deltaTime/2.0f;
 			
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec-aTime);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1-aTime/sec);
 			
 			yield return 0;
 		}

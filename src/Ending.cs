@@ -157,9 +157,8 @@ public class Ending : MonoBehaviour
     }
 
     /// <summary>
-    /// Alpha is written as sec - aTime, so it only starts at 1 when sec is 1; with sec 1.5 it
-    /// starts at 1.5 and the fade takes twice sec because deltaTime is halved, about 3 seconds
-    /// here.
+    /// Alpha falls from 1 to 0 over sec; the fade takes twice sec because deltaTime is halved,
+    /// about 3 seconds here.
     /// </summary>
     public IEnumerator GoAlpha0(UISprite sprite, float sec)
     {
@@ -168,7 +167,7 @@ public class Ending : MonoBehaviour
         while (aTime < sec)
         {
             aTime += Time.deltaTime / 2f;
-            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
+            sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, 1 - aTime / sec);
             yield return 0;
         }
         yield return 0;

@@ -400,9 +400,9 @@ public class ManagerSt02 : MonoBehaviour
 	{
 		switch_on = false;
 		Living_L_Dog.collider.enabled = false;
-		// Play returns a bool, so this yield waits a single frame, not for the clip to end; the
-		// door becomes tappable right after the dog starts moving.
-		yield return st02_dog_anim.Play("St02_Dog_Move");
+		// The door becomes tappable once the dog's clip has played to its end.
+		st02_dog_anim.Play("St02_Dog_Move");
+		yield return new WaitForSeconds(st02_dog_anim["St02_Dog_Move"].length);
 		Living_L_Door_Close.collider.enabled = true;
 	}
 }

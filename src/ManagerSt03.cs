@@ -525,7 +525,8 @@ public class ManagerSt03 : MonoBehaviour {
 		}
 		Box_Close.renderer.enabled = false;
 		Box_Open.renderer.enabled = true;
-		yield return st03_ghost_move.Play("St03_Ghost_Move");
+		st03_ghost_move.Play("St03_Ghost_Move");
+		yield return new WaitForSeconds(st03_ghost_move["St03_Ghost_Move"].length);
 		UpScreenCloseBtn.SetActive(false);
 		SerifuCnt = 39;
 		SerifuChange();

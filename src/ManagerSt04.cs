@@ -161,6 +161,7 @@ public class ManagerSt04 : MonoBehaviour {
 				timer_on = false;			// タイマーストップ
 				Menu_Btn.collider2D.enabled = true;
 				StopCoroutine("RedScreen");
+				StopCoroutine("RedScreen2");
 				St04_RedScreen.color = new Color(
 					St04_RedScreen.color.r, 
 					St04_RedScreen.color.g, 

@@ -9,7 +9,7 @@ public class RuleTests
 
 	[Theory]
 	[InlineData("St02", "tap Btn_Ok", "St02 38", "taps Input_1 3;taps Input_2 1;taps Input_3 8;tap Btn_Ok", "St02 39")]
-	[InlineData("St03", "taps Input_1 5;wait 0.2", "St03 44", "wait 1.1;tap Input_2;tap Input_4;tap Input_4;tap Input_1;tap Input_3;wait 0.2", "St03 39")]
+	[InlineData("St03", "taps Input_1 5;wait 0.2", "St03 44", "wait 1.1;tap Input_2;tap Input_4;tap Input_4;tap Input_1;tap Input_3;wait 1.2", "St03 39")]
 	[InlineData("St06", "taps Input_1 5;tap Btn_OK", "St06 21", "taps Input_2 3;taps Input_3 6;tap Btn_OK", "St06 22")]
 	[InlineData("St07", "tap Input_1;tap Input_2;tap Input_3;tap Input_4;tap Input_5;tap Input_6", "St07 42", "tap Input_4;tap Input_5;tap Input_2;tap Input_3;tap Input_6;tap Input_9", "St07 43")]
 	[InlineData("St10", "tap Btn_OK", "St10 48", "taps Input_2 6;taps Input_3 5;taps Input_4 9;taps Input_5 3;tap Btn_OK", "St10 27")]
