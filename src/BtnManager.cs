@@ -1,6 +1,4 @@
-using System;
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 
 public class BtnManager : MonoBehaviour
@@ -310,7 +308,7 @@ public class BtnManager : MonoBehaviour
 		this.Tk2dFadeCollider = GameObject.Find("Tk2dFadeCollider");
 		this.fade = GameObject.Find("FadeBg").GetComponent<UISprite>();
 		// A random fade length between 0.8 and 1.3 is picked per scene load.
-		this.fadetime = UnityEngine.Random.Range(0.8f, 1.3f);
+		this.fadetime = Random.Range(0.8f, 1.3f);
 		this.TextLabel = GameObject.Find("TextLabel").GetComponent<UILabel>();
 		this.TextFrame = GameObject.Find("TextFrame");
 		this.ReviewDispNum = PlayerPrefs.GetInt("reviewdisp", 0);
@@ -364,8 +362,8 @@ public class BtnManager : MonoBehaviour
 			this.Bg06_Zombie_01 = GameObject.Find("Bg06_Zombie_01").GetComponent<tk2dSprite>();
 			this.Bg06_Zombie_02 = GameObject.Find("Bg06_Zombie_02").GetComponent<tk2dSprite>();
 			this.Room_Witch_Sword = GameObject.Find("Room_Witch_Sword").GetComponent<tk2dSprite>();
-			this.RedScreen_sprt = GameObject.Find("RedScreen").gameObject.GetComponent<tk2dSprite>();
-			this.RedScreen_Collider = GameObject.Find("RedScreen_Collider").gameObject;
+			this.RedScreen_sprt = GameObject.Find("RedScreen").GetComponent<tk2dSprite>();
+			this.RedScreen_Collider = GameObject.Find("RedScreen_Collider");
 			this.Zombie_01_up = GameObject.Find("Zombie_01_up").GetComponent<tk2dSprite>();
 			this.Zombie_02_up = GameObject.Find("Zombie_02_up").GetComponent<tk2dSprite>();
 		}
@@ -414,8 +412,7 @@ public class BtnManager : MonoBehaviour
 					// "Item12" gives 12. A non-numeric suffix makes int.Parse throw.
 					if (raycastHit.transform.name.Length >= 5 && raycastHit.transform.name.Substring(0, 4) == "Item")
 					{
-						int num = int.Parse(raycastHit.transform.name.Substring(4));
-						this.IM.ItemGet(num);
+						this.IM.ItemGet(int.Parse(raycastHit.transform.name.Substring(4)));
 					}
 				}
 				// The clear button, the hint close button and the gimmicks below still respond
@@ -433,12 +430,10 @@ public class BtnManager : MonoBehaviour
 				// above. Names it does not match are forwarded to Manager when no chase is active.
 				this.UpScreenGimmic(raycastHit.transform.name);
 			}
-			Vector3 vector3 = this.UiCamera.camera.ScreenToWorldPoint(Input.mousePosition);
-			Collider2D collider2D = Physics2D.OverlapPoint(vector3);
+			Collider2D collider2D = Physics2D.OverlapPoint(this.UiCamera.camera.ScreenToWorldPoint(Input.mousePosition));
 			if (collider2D)
 			{
-				Transform transforms = collider2D.transform;
-				MonoBehaviour.print(string.Concat("2D Hit Name =======", transforms));
+				print(string.Concat("2D Hit Name =======", collider2D.transform));
 			}
 		}
 		if (this.timer_on)
@@ -562,8 +557,7 @@ public class BtnManager : MonoBehaviour
 
 	private void StageSetUp()
 	{
-		int stageNum = this.StageNum;
-		switch (stageNum)
+		switch (this.StageNum)
 		{
 			case 3:
 			{
@@ -610,7 +604,7 @@ public class BtnManager : MonoBehaviour
 			{
 				this.StageWarp("Bg01");
 				this.Bg01_doll.Play("living_l_doll");
-				UnityEngine.Debug.Log("Stage Load Default");
+				Debug.Log("Stage Load Default");
 				break;
 			}
 		}
@@ -618,10 +612,9 @@ public class BtnManager : MonoBehaviour
 
 	public void StageWarp(string StageName)
 	{
-		string str = StageName;
-		if (str != null)
+		if (StageName != null)
 		{
-			if (str == "Bg01")
+			if (StageName == "Bg01")
 			{
 				// Every warp records the current room first, so StageMove can park it in the slot
 				// of the room being shown.
@@ -636,7 +629,7 @@ public class BtnManager : MonoBehaviour
 				this.StageNameLabel.text = "リビング・左";
 				return;
 			}
-			else if (str == "Bg03")
+			else if (StageName == "Bg03")
 			{
 				this.PrevStageState = StageStat.Stage.GetStageState();
 				StageStat.Stage.SetStageState(2);
@@ -649,7 +642,7 @@ public class BtnManager : MonoBehaviour
 				this.StageNameLabel.text = "廊下・中央";
 				return;
 			}
-			else if (str == "Bg06")
+			else if (StageName == "Bg06")
 			{
 				this.PrevStageState = StageStat.Stage.GetStageState();
 				StageStat.Stage.SetStageState(5);
@@ -662,7 +655,7 @@ public class BtnManager : MonoBehaviour
 				this.StageNameLabel.text = "魔女の部屋";
 				return;
 			}
-			else if (str == "Bg07")
+			else if (StageName == "Bg07")
 			{
 				this.PrevStageState = StageStat.Stage.GetStageState();
 				StageStat.Stage.SetStageState(6);
@@ -675,7 +668,7 @@ public class BtnManager : MonoBehaviour
 				this.StageNameLabel.text = "調理部屋";
 				return;
 			}
-			else if (str == "Bg08")
+			else if (StageName == "Bg08")
 			{
 				this.PrevStageState = StageStat.Stage.GetStageState();
 				StageStat.Stage.SetStageState(7);
@@ -688,7 +681,7 @@ public class BtnManager : MonoBehaviour
 				this.StageNameLabel.text = "倉庫";
 				return;
 			}
-			else if (str == "Bg09")
+			else if (StageName == "Bg09")
 			{
 				this.PrevStageState = StageStat.Stage.GetStageState();
 				StageStat.Stage.SetStageState(8);
@@ -710,10 +703,9 @@ public class BtnManager : MonoBehaviour
 		if (this.FloorNum == 0 && !this.ScaleUp)
 		{
 			this.PrevStageState = StageStat.Stage.GetStageState();
-			int stagetState = this.StagetState;
 			// The left and right moves are only defined for certain states and are ignored while
 			// zoomed. Other states log an error and swap with no change of room.
-			if (stagetState == 0)
+			if (this.StagetState == 0)
 			{
 				this.StageNameLabel.text = "リビング・右";
 				this.Bg01_doll.Stop("living_l_doll");
@@ -725,7 +717,7 @@ public class BtnManager : MonoBehaviour
 			}
 			else
 			{
-				UnityEngine.Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
+				Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
 			}
 			this.StagetState = StageStat.Stage.GetStageState();
 			this.StageMove(this.PrevStageState);
@@ -733,8 +725,7 @@ public class BtnManager : MonoBehaviour
 		if (this.FloorNum == 1 && !this.ScaleUp)
 		{
 			this.PrevStageState = StageStat.Stage.GetStageState();
-			int num = this.StagetState;
-			switch (num)
+			switch (this.StagetState)
 			{
 				case 3:
 				{
@@ -756,7 +747,7 @@ public class BtnManager : MonoBehaviour
 				}
 				default:
 				{
-					UnityEngine.Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
+					Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
 					break;
 				}
 			}
@@ -781,8 +772,7 @@ public class BtnManager : MonoBehaviour
 		if (this.FloorNum == 0 && !this.ScaleUp)
 		{
 			this.PrevStageState = StageStat.Stage.GetStageState();
-			int stagetState = this.StagetState;
-			if (stagetState == 1)
+			if (this.StagetState == 1)
 			{
 				this.StageNameLabel.text = "リビング・左";
 				this.Bg01_doll.Play("living_l_doll");
@@ -794,7 +784,7 @@ public class BtnManager : MonoBehaviour
 			}
 			else
 			{
-				UnityEngine.Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
+				Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
 			}
 			this.StagetState = StageStat.Stage.GetStageState();
 			this.StageMove(this.PrevStageState);
@@ -802,8 +792,7 @@ public class BtnManager : MonoBehaviour
 		if (this.FloorNum == 1 && !this.ScaleUp)
 		{
 			this.PrevStageState = StageStat.Stage.GetStageState();
-			int num = this.StagetState;
-			switch (num)
+			switch (this.StagetState)
 			{
 				case 2:
 				{
@@ -825,7 +814,7 @@ public class BtnManager : MonoBehaviour
 				}
 				default:
 				{
-					UnityEngine.Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
+					Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
 					break;
 				}
 			}
@@ -850,8 +839,7 @@ public class BtnManager : MonoBehaviour
 			if (!this.ScaleUp)
 			{
 				this.PrevStageState = StageStat.Stage.GetStageState();
-				int stagetState = this.StagetState;
-				if (stagetState == 2)
+				if (this.StagetState == 2)
 				{
 					this.StageNameLabel.text = "リビング・左";
 					this.Bg01_doll.Play("living_l_doll");
@@ -864,7 +852,7 @@ public class BtnManager : MonoBehaviour
 				}
 				else
 				{
-					UnityEngine.Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
+					Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
 				}
 				this.StagetState = StageStat.Stage.GetStageState();
 				this.StageMove(this.PrevStageState);
@@ -873,8 +861,7 @@ public class BtnManager : MonoBehaviour
 		else if (this.FloorNum == 2 && !this.ScaleUp)
 		{
 			this.PrevStageState = StageStat.Stage.GetStageState();
-			int num = this.StagetState;
-			switch (num)
+			switch (this.StagetState)
 			{
 				case 5:
 				{
@@ -923,7 +910,7 @@ public class BtnManager : MonoBehaviour
 				}
 				default:
 				{
-					UnityEngine.Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
+					Debug.Log("Stage Load Error ----> Staget = " + this.StagetState);
 					break;
 				}
 			}
@@ -1020,8 +1007,7 @@ public class BtnManager : MonoBehaviour
 		// This is true when any slot is selected but not yet opened, not only the tapped one.
 		if (this.ItemPush[0] && !this.ItemUp[0] || this.ItemPush[1] && !this.ItemUp[1] || this.ItemPush[2] && !this.ItemUp[2] || this.ItemPush[3] && !this.ItemUp[3])
 		{
-			string name = this.UseItemSprite[ItemFrame - 1].GetAtlasSprite().name;
-			this.ItemUpScreen(name);
+			this.ItemUpScreen(this.UseItemSprite[ItemFrame - 1].GetAtlasSprite().name);
 			for (int j = 0; j < this.ItemUseFocus.Length; j++)
 			{
 				if (this.ItemUseFocus[j].GetAtlasSprite().name == "item_box_on" && j != ItemFrame - 1)
@@ -1333,24 +1319,23 @@ public class BtnManager : MonoBehaviour
 
 	private void SceneMove(string where)
 	{
-		string str = where;
-		if (str != null)
+		if (where != null)
 		{
-			if (str == "retry")
+			if (where == "retry")
 			{
 				// The number sent to Fadeout chooses the destination scene in the fade object: 1
 				// retry, 2 next, 3 stage select, 5 title.
 				this.NewFadein.SendMessage("Fadeout", 1);
 			}
-			else if (str == "StageSelect")
+			else if (where == "StageSelect")
 			{
 				this.NewFadein.SendMessage("Fadeout", 3);
 			}
-			else if (str == "next")
+			else if (where == "next")
 			{
 				this.NewFadein.SendMessage("Fadeout", 2);
 			}
-			else if (str == "title")
+			else if (where == "title")
 			{
 				this.NewFadein.SendMessage("Fadeout", 5);
 			}
@@ -1359,10 +1344,9 @@ public class BtnManager : MonoBehaviour
 
 	private void Review(string menu)
 	{
-		string str = menu;
-		if (str != null)
+		if (menu != null)
 		{
-			if (str == "PopUpReview")
+			if (menu == "PopUpReview")
 			{
 				// The first review tap records ReviewFin=1. Both branches then open the store
 				// link.
@@ -1377,7 +1361,7 @@ public class BtnManager : MonoBehaviour
 					Application.OpenURL(this.StorURL);
 				}
 			}
-			else if (str == "Review")
+			else if (menu == "Review")
 			{
 				if (PlayerPrefs.GetInt("ReviewFin") != 1)
 				{
@@ -1389,7 +1373,7 @@ public class BtnManager : MonoBehaviour
 					Application.OpenURL(this.StorURL);
 				}
 			}
-			else if (str == "Report")
+			else if (menu == "Report")
 			{
 				Application.OpenURL("mailto:" + this.email + "?subject=" + this.subject);
 			}
@@ -1398,10 +1382,9 @@ public class BtnManager : MonoBehaviour
 
 	private void UpScreenGimmic(string Name)
 	{
-		string name = Name;
-		if (name != null)
+		if (Name != null)
 		{
-			if (name == "Living_L_Door_Open")
+			if (Name == "Living_L_Door_Open")
 			{
 				AudioController.Play("door");
 				this.StageWarp("Bg03");
@@ -1411,7 +1394,7 @@ public class BtnManager : MonoBehaviour
 					this.ZombieStalker();
 				}
 			}
-			else if (name == "Corridor_L_Door_01_Open")
+			else if (Name == "Corridor_L_Door_01_Open")
 			{
 				// Entering the witch's room during a chase starts the sword fight instead of
 				// moving the stalker.
@@ -1422,7 +1405,7 @@ public class BtnManager : MonoBehaviour
 					base.StartCoroutine("ZombieIn");
 				}
 			}
-			else if (name == "Corridor_L_Door_02_Open")
+			else if (Name == "Corridor_L_Door_02_Open")
 			{
 				AudioController.Play("door");
 				this.StageWarp("Bg09");
@@ -1431,7 +1414,7 @@ public class BtnManager : MonoBehaviour
 					this.ZombieStalker();
 				}
 			}
-			else if (name == "Corridor_R_Door_01_Open")
+			else if (Name == "Corridor_R_Door_01_Open")
 			{
 				AudioController.Play("door");
 				this.StageWarp("Bg07");
@@ -1441,7 +1424,7 @@ public class BtnManager : MonoBehaviour
 					this.ZombieStalker();
 				}
 			}
-			else if (name == "Corridor_R_Door_02_Open")
+			else if (Name == "Corridor_R_Door_02_Open")
 			{
 				AudioController.Play("door");
 				this.StageWarp("Bg08");
@@ -1453,11 +1436,9 @@ public class BtnManager : MonoBehaviour
 		}
 		if (!this.system_mode)
 		{
-			string str = Name;
-			string str1 = str;
-			if (str != null)
+			if (Name != null)
 			{
-				if (str1 == "Living_L_Shelf_Open")
+				if (Name == "Living_L_Shelf_Open")
 				{
 					if (!this.liv_l_shelf_tgl)
 					{
@@ -1470,7 +1451,7 @@ public class BtnManager : MonoBehaviour
 						this.liv_l_shelf_tgl = false;
 					}
 				}
-				else if (str1 == "Living_R_Drawer")
+				else if (Name == "Living_R_Drawer")
 				{
 					if (!this.liv_r_drawer_tgl)
 					{
@@ -1483,11 +1464,11 @@ public class BtnManager : MonoBehaviour
 						this.liv_r_drawer_tgl = false;
 					}
 				}
-				else if (str1 == "Living_R_Cabinet")
+				else if (Name == "Living_R_Cabinet")
 				{
 					base.StartCoroutine("Bg02_drawerMove");
 				}
-				else if (str1 == "Room_Kitchin_Drawer")
+				else if (Name == "Room_Kitchin_Drawer")
 				{
 					if (!this.kitchin_drawer_tgl)
 					{
@@ -1500,47 +1481,47 @@ public class BtnManager : MonoBehaviour
 						this.kitchin_drawer_tgl = false;
 					}
 				}
-				else if (str1 == "Living_L_Table")
+				else if (Name == "Living_L_Table")
 				{
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(0);
 				}
-				else if (str1 == "Living_R_Table")
+				else if (Name == "Living_R_Table")
 				{
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(0);
 				}
-				else if (str1 == "Living_L_Pumpkin")
+				else if (Name == "Living_L_Pumpkin")
 				{
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(1);
 				}
-				else if (str1 == "Living_R_Picture")
+				else if (Name == "Living_R_Picture")
 				{
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(2);
 				}
-				else if (str1 == "Corridor_L_Door_01_Dummy")
+				else if (Name == "Corridor_L_Door_01_Dummy")
 				{
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(3);
 				}
-				else if (str1 == "Corridor_L_Door_02_Dummy")
+				else if (Name == "Corridor_L_Door_02_Dummy")
 				{
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(3);
 				}
-				else if (str1 == "Corridor_R_Door_01_Dummy")
+				else if (Name == "Corridor_R_Door_01_Dummy")
 				{
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(3);
 				}
-				else if (str1 == "Corridor_R_Door_02_Dummy")
+				else if (Name == "Corridor_R_Door_02_Dummy")
 				{
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(3);
 				}
-				else if (str1 == "Corridor_M_Artwork")
+				else if (Name == "Corridor_M_Artwork")
 				{
 					// The special screen opens only in stage 10 when collection_cnt equals all ten
 					// collectibles. The text close-up is then requested too, but UpScreen ignores
@@ -1554,12 +1535,12 @@ public class BtnManager : MonoBehaviour
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(4);
 				}
-				else if (str1 == "PumpkinMan")
+				else if (Name == "PumpkinMan")
 				{
 					this.UpScreen("TextUp");
 					this.UpScreenGimmicText(6);
 				}
-				else if (str1 == "Cupcake_01")
+				else if (Name == "Cupcake_01")
 				{
 					// Collected state is saved under keys Collection_01 to Collection_10 as "on",
 					// and CollectionSet reads them back on load. Any one earlier pickup sets
@@ -1577,7 +1558,7 @@ public class BtnManager : MonoBehaviour
 						this.UpScreenGimmicText(11);
 					}
 				}
-				else if (str1 == "Cupcake_02")
+				else if (Name == "Cupcake_02")
 				{
 					PlayerPrefs.SetString("Collection_02", "on");
 					this.Collection[1].renderer.enabled = true;
@@ -1592,7 +1573,7 @@ public class BtnManager : MonoBehaviour
 						this.UpScreenGimmicText(11);
 					}
 				}
-				else if (str1 == "Cupcake_03")
+				else if (Name == "Cupcake_03")
 				{
 					PlayerPrefs.SetString("Collection_03", "on");
 					this.Collection[2].renderer.enabled = true;
@@ -1607,7 +1588,7 @@ public class BtnManager : MonoBehaviour
 						this.UpScreenGimmicText(11);
 					}
 				}
-				else if (str1 == "Cupcake_04")
+				else if (Name == "Cupcake_04")
 				{
 					PlayerPrefs.SetString("Collection_04", "on");
 					this.Collection[3].renderer.enabled = true;
@@ -1622,7 +1603,7 @@ public class BtnManager : MonoBehaviour
 						this.UpScreenGimmicText(11);
 					}
 				}
-				else if (str1 == "Cupcake_05")
+				else if (Name == "Cupcake_05")
 				{
 					PlayerPrefs.SetString("Collection_05", "on");
 					this.Collection[4].renderer.enabled = true;
@@ -1637,7 +1618,7 @@ public class BtnManager : MonoBehaviour
 						this.UpScreenGimmicText(11);
 					}
 				}
-				else if (str1 == "Cupcake_06")
+				else if (Name == "Cupcake_06")
 				{
 					PlayerPrefs.SetString("Collection_06", "on");
 					this.Collection[5].renderer.enabled = true;
@@ -1652,7 +1633,7 @@ public class BtnManager : MonoBehaviour
 						this.UpScreenGimmicText(11);
 					}
 				}
-				else if (str1 == "Cupcake_07")
+				else if (Name == "Cupcake_07")
 				{
 					PlayerPrefs.SetString("Collection_07", "on");
 					this.Collection[6].renderer.enabled = true;
@@ -1667,7 +1648,7 @@ public class BtnManager : MonoBehaviour
 						this.UpScreenGimmicText(11);
 					}
 				}
-				else if (str1 == "Cupcake_08")
+				else if (Name == "Cupcake_08")
 				{
 					PlayerPrefs.SetString("Collection_08", "on");
 					this.Collection[7].renderer.enabled = true;
@@ -1682,7 +1663,7 @@ public class BtnManager : MonoBehaviour
 						this.UpScreenGimmicText(11);
 					}
 				}
-				else if (str1 == "Cupcake_09")
+				else if (Name == "Cupcake_09")
 				{
 					PlayerPrefs.SetString("Collection_09", "on");
 					this.Collection[8].renderer.enabled = true;
@@ -1697,7 +1678,7 @@ public class BtnManager : MonoBehaviour
 						this.UpScreenGimmicText(11);
 					}
 				}
-				else if (str1 == "Cupcake_10")
+				else if (Name == "Cupcake_10")
 				{
 					PlayerPrefs.SetString("Collection_10", "on");
 					this.Collection[9].renderer.enabled = true;
@@ -1715,11 +1696,9 @@ public class BtnManager : MonoBehaviour
 				}
 			}
 		}
-		string str2 = Name;
-		string str3 = str2;
-		if (str2 != null)
+		if (Name != null)
 		{
-			if (str3 == "Bg06_Zombie_01")
+			if (Name == "Bg06_Zombie_01")
 			{
 				this.attack_cnt++;
 				AudioController.Play("sword");
@@ -1743,7 +1722,7 @@ public class BtnManager : MonoBehaviour
 					base.StartCoroutine("ZombieOut");
 				}
 			}
-			else if (str3 == "Bg06_Zombie_02")
+			else if (Name == "Bg06_Zombie_02")
 			{
 				this.attack_cnt++;
 				AudioController.Play("sword");
@@ -1761,7 +1740,7 @@ public class BtnManager : MonoBehaviour
 					base.StartCoroutine("ZombieOut");
 				}
 			}
-			else if (str3 == "Room_Witch_Sword" && this.StageNum > 4)
+			else if (Name == "Room_Witch_Sword" && this.StageNum > 4)
 			{
 				this.attack_cnt++;
 				AudioController.Play("sword");
@@ -1780,7 +1759,7 @@ public class BtnManager : MonoBehaviour
 					base.StartCoroutine("ZombieOut");
 				}
 			}
-			else if (str3 == "St05_Corridor_R_Door_01")
+			else if (Name == "St05_Corridor_R_Door_01")
 			{
 				if (this.system_mode)
 				{
@@ -1788,7 +1767,7 @@ public class BtnManager : MonoBehaviour
 					this.UpScreenGimmicText(5);
 				}
 			}
-			else if (str3 == "St07_Corridor_R_Door_02")
+			else if (Name == "St07_Corridor_R_Door_02")
 			{
 				if (this.system_mode)
 				{
@@ -2012,25 +1991,24 @@ public class BtnManager : MonoBehaviour
 		{
 			// Range(0, 8) with ints returns 0 to 7. A zombie appears only on a roll of 0 or 5,
 			// which is a 2-in-8 chance on each eligible move.
-			int num = UnityEngine.Random.Range(0, 8);
+			int roll = Random.Range(0, 8);
 			this.move_cnt++;
 			// Rolls only count once ten moves have been made since the last chase or reset. Only
 			// states 3 and 4 (the two corridor ends) can start a chase.
 			if (this.move_cnt >= 10)
 			{
-				int stagetState = this.StagetState;
-				if (stagetState != 3)
+				if (this.StagetState != 3)
 				{
-					if (stagetState == 4)
+					if (this.StagetState == 4)
 					{
-						if (num == 0)
+						if (roll == 0)
 						{
 							AudioController.PlayMusic("zombie_bgm");
 							this.zombie_number = 1;
 							this.ZombieAction();
 							this.Bg05_Zombie_01.renderer.enabled = true;
 						}
-						else if (num == 5)
+						else if (roll == 5)
 						{
 							AudioController.PlayMusic("zombie_bgm");
 							this.zombie_number = 2;
@@ -2039,14 +2017,14 @@ public class BtnManager : MonoBehaviour
 						}
 					}
 				}
-				else if (num == 0)
+				else if (roll == 0)
 				{
 					AudioController.PlayMusic("zombie_bgm");
 					this.zombie_number = 1;
 					this.ZombieAction();
 					this.Bg04_Zombie_01.renderer.enabled = true;
 				}
-				else if (num == 5)
+				else if (roll == 5)
 				{
 					AudioController.PlayMusic("zombie_bgm");
 					this.zombie_number = 2;
@@ -2113,8 +2091,7 @@ public class BtnManager : MonoBehaviour
 			// ZombieSystem is the only one visible.
 			if (this.dead_cnt != 5)
 			{
-				int stagetState = this.StagetState;
-				switch (stagetState)
+				switch (this.StagetState)
 				{
 					case 0:
 					{
@@ -2145,9 +2122,9 @@ public class BtnManager : MonoBehaviour
 					// background zombie in those rooms.
 					default:
 					{
-						if (stagetState != 6)
+						if (this.StagetState != 6)
 						{
-							if (stagetState != 7)
+							if (this.StagetState != 7)
 							{
 								break;
 							}
@@ -2174,8 +2151,7 @@ public class BtnManager : MonoBehaviour
 			this.Bg08_Zombie_02.renderer.enabled = false;
 			if (this.dead_cnt != 5)
 			{
-				int num = this.StagetState;
-				switch (num)
+				switch (this.StagetState)
 				{
 					case 0:
 					{
@@ -2204,9 +2180,9 @@ public class BtnManager : MonoBehaviour
 					}
 					default:
 					{
-						if (num != 6)
+						if (this.StagetState != 6)
 						{
-							if (num != 7)
+							if (this.StagetState != 7)
 							{
 								break;
 							}
