@@ -358,7 +358,7 @@ public class ManagerSt01 : MonoBehaviour
 		{			
 			aTime += Time.deltaTime/2.0f;
 			// The last frame can overshoot sec, giving a slightly negative alpha.
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, (float)(sec - aTime));
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
 			yield return 0;
 		}		
 		if(cb != null) cb();		
@@ -371,7 +371,7 @@ public class ManagerSt01 : MonoBehaviour
 		while(aTime < sec)
 		{			
 			aTime += Time.deltaTime/2.0f;
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, (float)(aTime/sec));
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, aTime/sec);
 			yield return 0;
 		}	
 		if(cb != null) cb();

@@ -212,11 +212,11 @@ public class ManagerSt02 : MonoBehaviour
 		//テンキー入力値
 		if(GimmicName.Contains("Input_"))
 		{
-			int tmp;
+			int num;
 			// "Input_1".."Input_3" map to digit slots 0..2. A suffix that fails to parse leaves
-			// tmp at 0, and the index becomes -1.
-			int.TryParse(GimmicName.Replace("Input_",string.Empty),out tmp);
-			Input_Change(tmp - 1);
+			// num at 0, and the index becomes -1.
+			int.TryParse(GimmicName.Replace("Input_",string.Empty),out num);
+			Input_Change(num - 1);
 		}
 		
 		//テンキー確定ボタン
@@ -318,7 +318,7 @@ public class ManagerSt02 : MonoBehaviour
 		while(aTime < sec)
 		{			
 			aTime += Time.deltaTime/2.0f;
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, (float)(sec - aTime));
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, sec - aTime);
 			yield return 0;
 		}
 		yield return 0;
@@ -330,7 +330,7 @@ public class ManagerSt02 : MonoBehaviour
 		while(aTime < sec)
 		{			
 			aTime += Time.deltaTime/2.0f;
-			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, (float)(aTime/sec));
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, aTime/sec);
 			yield return 0;
 		}	
 		yield return 0;
