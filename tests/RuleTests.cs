@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules, branches and error paths that the jobs rest on.</summary>
+/// <summary>The rules, branches and error paths that the game rests on.</summary>
 public class RuleTests
 {
 	static BtnManager BM { get { return GameObject.Find("BtnManager").GetComponent<BtnManager>(); } }

@@ -2,8 +2,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md, each through the level as the start loads it.</summary>
-public class JobTests
+/// <summary>One test for each thing the game does, each through the level as the start loads it.</summary>
+public class FeatureTests
 {
 	static BtnManager BM { get { return GameObject.Find("BtnManager").GetComponent<BtnManager>(); } }
 
