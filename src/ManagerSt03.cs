@@ -33,7 +33,7 @@ public class ManagerSt03 : MonoBehaviour {
 	//---------------------------------------------
 	// 背景１関連
 	//---------------------------------------------
-	bool st01_door_flg;
+	bool st03_door_flg;
 	public GameObject[] St03_Door;					// ゲート
 	public GameObject[] Corridor_Door_Dummy;		// 当たり判定(ダミー)
 	public GameObject St03_Corridor_M_Artwork;			// 壁画・キャラ

@@ -30,8 +30,8 @@ public class ManagerSt07 : MonoBehaviour {
 	private bool mummy_useflg;
 	private bool mummy_upflg;
 
-	private bool st06_mummy_flg;
-	private bool st06_hand_flg;
+	private bool st07_mummy_flg;
+	private bool st07_hand_flg;
 
 	public GameObject St07_MummyHand;
 	public tk2dSprite[] Input_sprt;
@@ -163,28 +163,28 @@ public class ManagerSt07 : MonoBehaviour {
 
 	void GimmicAction(string GimmicName) {
 		if(GimmicName == "St07_Mummy") {
-			if(!st06_mummy_flg){
+			if(!st07_mummy_flg){
 				speak_flg = true;
 				UpScreenCloseBtn.SetActive(false);
 				// Jumps to dialogue block 16. Since SerifuChange advances the count, BackBtnAction
-				// sees 32 at the block's end and sets st06_mummy_flg.
+				// sees 32 at the block's end and sets st07_mummy_flg.
 				SerifuCnt = 16;
 				SerifuChange();
 			}else if(Mummy_Hand.activeSelf) {
 				CM.upscreen_mode = true;
 				StageTextProcessing(51);//会話テキスト
-			}else if(st06_mummy_flg){
+			}else if(st07_mummy_flg){
 				CM.upscreen_mode = true;
 				StageTextProcessing(33);//会話テキスト
 			}
 		}
 		if(GimmicName == "St07_MummyHand") {
-			if(!st06_hand_flg){
+			if(!st07_hand_flg){
 				BM.UpScreen("TextUp");
 				UpScreenCloseBtn.SetActive(false);
 				SerifuCnt = 34;
 				SerifuChange();
-			}else if(st06_hand_flg && speak_flg){
+			}else if(st07_hand_flg && speak_flg){
 				IM.ItemGet(1);
 				St07_MummyHand.SetActive(false);
 				BM.UpScreen("st07_mummy_hand");
@@ -298,10 +298,10 @@ public class ManagerSt07 : MonoBehaviour {
 			CM.CharaMultiMode("off");
 		}
 		if(SerifuCnt == 32) {
-			st06_mummy_flg = true;
+			st07_mummy_flg = true;
 		}
 		if(SerifuCnt == 36) {
-			st06_hand_flg = true;
+			st07_hand_flg = true;
 		}
 		// Line 61 is reached only through the dialogue block started at 58 by the mummy placed at
 		// the door, so this ends the stage.
