@@ -26,7 +26,7 @@ public class RuleTests
 	}
 
 	[Theory]
-	[InlineData("St02", "play St02Lock;tilt -1 0;tilt 0 0;tap Living_L_Door_Close", "sprite Living_L_Door_Open: living_l_door_open")]
+	[InlineData("St02", "play St02Lock;tilt -1 0;tilt 0 0;wait 1;tap Living_L_Door_Close", "sprite Living_L_Door_Open: living_l_door_open")]
 	[InlineData("St09", "play St09Key;tap St09_Corridor_L_Door_02", "sprite UseItem2: st00_magician")]
 	[InlineData("St09", "wait 1.5;next 15;close;tap St09_Tongs;next 2;close;swipe Up_Tongs 2000;close;click BtnManager UseItemFrame 1;click BtnManager UseItemFrame 1;swipe Up_Tongs 2000", "label TextLabel: St09 21")]
 	public void StageSteps_ATiltBeforeTheSwitch_AKeyUsed_CleanTongsSwipedAgain_LeaveNothingBehind(string level, string commands, string notShown)
