@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Drives the dialogue display: which character portraits show, their face sprites, the speaker

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SocialPlatforms;
 
 /// <summary>
 /// Plays the closing dialogue from EndText, then fades in the end logo and shows the result

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Stage 0: shows the dialogue with character faces, names and spotlights, and shows ads again when

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SocialPlatforms;
-using System.Collections.Generic;
 
 /// <summary>
 /// Plays the opening dialogue from OpText, then loads the first stage.

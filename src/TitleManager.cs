@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using UnityEngine.SocialPlatforms;
-using System.Collections.Generic;
 
 public class TitleManager : MonoBehaviour 
 {

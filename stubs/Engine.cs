@@ -490,8 +490,3 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, value); }
 	}
 }
-
-namespace UnityEngine.SocialPlatforms
-{
-	public interface ILocalUser { }
-}
