@@ -243,7 +243,7 @@ public class BtnManager : MonoBehaviour
 		{
 			// Expects children named Bg01 to Bg09 under StageBase. The array index equals the
 			// stage state, so state 0 is Bg01 and state 8 is Bg09.
-			this.StageSet[i] = this.StageBase.transform.Find(string.Concat("Bg0", i + 1)).gameObject;
+			this.StageSet[i] = this.StageBase.transform.Find("Bg0" + (i + 1)).gameObject;
 		}
 		// Room state is reset to 0 on every load, so StageSetUp always swaps starting from Bg01.
 		StageStat.Stage.SetStageState(0);
@@ -272,8 +272,8 @@ public class BtnManager : MonoBehaviour
 		this.ItemSelectMode = 1;
 		for (int k = 0; k < this.ItemUseFocus.Length; k++)
 		{
-			this.ItemUseFocus[k] = GameObject.Find(string.Concat("UseItemBox", k + 1)).GetComponent<UISprite>();
-			this.UseItemSprite[k] = GameObject.Find(string.Concat("UseItem", k + 1)).GetComponent<UISprite>();
+			this.ItemUseFocus[k] = GameObject.Find("UseItemBox" + (k + 1)).GetComponent<UISprite>();
+			this.UseItemSprite[k] = GameObject.Find("UseItem" + (k + 1)).GetComponent<UISprite>();
 		}
 		this.UiBtn[0] = GameObject.Find("Btn_Left").GetComponent<UISprite>();
 		this.UiBtn[1] = GameObject.Find("Btn_Right").GetComponent<UISprite>();
@@ -433,7 +433,7 @@ public class BtnManager : MonoBehaviour
 			Collider2D collider2D = Physics2D.OverlapPoint(this.UiCamera.camera.ScreenToWorldPoint(Input.mousePosition));
 			if (collider2D)
 			{
-				print(string.Concat("2D Hit Name =======", collider2D.transform));
+				print("2D Hit Name =======" + collider2D.transform);
 			}
 		}
 		if (this.timer_on)
