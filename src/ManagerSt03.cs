@@ -64,7 +64,7 @@ public class ManagerSt03 : MonoBehaviour {
 	public tk2dSprite Corridor_R_Zombie;			// ゾンビ
 	public Animation st03_quake_anim;				// アニメーション
 	public tk2dSprite St03_Zombie_01;				// ゾンビ
-	int tapp_cnt;			// タップカウント
+	int tap_cnt;			// タップカウント
 	
 	//---------------------------------------------
 	// 背景５関連
@@ -201,8 +201,8 @@ public class ManagerSt03 : MonoBehaviour {
 				SerifuCnt = 59;
 				BM.TextUp("TextUp");
 				SerifuChange();
-			} else if(tapp_cnt == 0){
-				tapp_cnt++;
+			} else if(tap_cnt == 0){
+				tap_cnt++;
 				//背景３
 				SerifuCnt = 14;
 				BM.TextUp("TextUp");
@@ -219,8 +219,8 @@ public class ManagerSt03 : MonoBehaviour {
 				BM.TextUp("TextUp");
 				StageTextProcessing(57);
 				UpScreenCloseBtn.SetActive(true);
-			} else if(tapp_cnt == 0){
-				tapp_cnt++;
+			} else if(tap_cnt == 0){
+				tap_cnt++;
 				//背景３
 				SerifuCnt = 14;
 				BM.TextUp("TextUp");
@@ -237,8 +237,8 @@ public class ManagerSt03 : MonoBehaviour {
 				BM.TextUp("TextUp");
 				StageTextProcessing(56);
 				UpScreenCloseBtn.SetActive(true);
-			} else if(tapp_cnt == 0){
-				tapp_cnt++;
+			} else if(tap_cnt == 0){
+				tap_cnt++;
 				//背景３
 				SerifuCnt = 14;
 				BM.TextUp("TextUp");
@@ -254,8 +254,8 @@ public class ManagerSt03 : MonoBehaviour {
 				BM.TextUp("TextUp");
 				StageTextProcessing(58);
 				UpScreenCloseBtn.SetActive(true);
-			} else if(tapp_cnt == 0){
-				tapp_cnt++;
+			} else if(tap_cnt == 0){
+				tap_cnt++;
 				//背景３
 				SerifuCnt = 14;
 				BM.TextUp("TextUp");
@@ -339,7 +339,7 @@ public class ManagerSt03 : MonoBehaviour {
 		if(GimmicName == "Item3"){
 			//背景3
 			item3_getflg = true;
-			tapp_cnt++;
+			tap_cnt++;
 			for(int i = 0;4 > i;i++){
 				St03_Door[i].SetActive(true);
 				Corridor_Door_Dummy[i].collider.enabled = false;

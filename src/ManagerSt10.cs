@@ -62,7 +62,7 @@ public class ManagerSt10 : MonoBehaviour {//BL48 影ぬぎの洞穴
 	bool bad_flg;
 	bool happy_flg;
 	bool true_flg;
-	bool aaa;
+	bool detour_flg;
 	
 	void Start () {//1回起動するイベント
 		StartCoroutine("_Start");
@@ -413,11 +413,11 @@ public class ManagerSt10 : MonoBehaviour {//BL48 影ぬぎの洞穴
 		}
 		
 		// One time detour: line 130 is shown once and the counter is pulled back to 67, so the
-		// next tap shows line 67 again; aaa stops it from looping.
-		if(SerifuCnt == 68 && aaa == false){
+		// next tap shows line 67 again; detour_flg stops it from looping.
+		if(SerifuCnt == 68 && detour_flg == false){
 			StageTextProcessing(130);
 			SerifuCnt = 67;
-			aaa = true;
+			detour_flg = true;
 		}
 	}
 	
