@@ -61,7 +61,7 @@ public class Ending : MonoBehaviour
         StartCoroutine("_Start");
 
         ReviewDispNum = PlayerPrefs.GetInt("reviewdisp", 0);
-              StorURL = PlayerPrefs.GetString("reviewurl", "http://review.example/app");
+        StorURL = PlayerPrefs.GetString("reviewurl", "http://review.example/app");
 
         email = "feedback@studio.example";
         subject = "Room West：不具合報告";

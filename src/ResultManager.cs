@@ -24,7 +24,7 @@ public class ResultManager : MonoBehaviour
     private void Awake()
     {
         ReviewDispNum = PlayerPrefs.GetInt("reviewdisp", 0);
-              StorURL = PlayerPrefs.GetString("reviewurl", "http://review.example/app");
+        StorURL = PlayerPrefs.GetString("reviewurl", "http://review.example/app");
 
         email = "feedback@studio.example";
         subject = "Room West：不具合報告";

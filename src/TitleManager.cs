@@ -22,7 +22,7 @@ public class TitleManager : MonoBehaviour
         AudioController.PlayMusic("main_bgm");
 
         ReviewDispNum = PlayerPrefs.GetInt("reviewdisp", 0);
-              StorURL = PlayerPrefs.GetString("reviewurl", "http://review.example/app");
+        StorURL = PlayerPrefs.GetString("reviewurl", "http://review.example/app");
 
         email = "feedback@studio.example";
         subject = "Room West：不具合報告";
